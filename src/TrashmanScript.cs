@@ -215,6 +215,12 @@ public partial class TrashmanScript : MonoBehaviour {
 			if(GameMasterScript.StartCrash == false)
 			{
 				PlayerPrefs.SetInt("CurrentLevel",(PlayerPrefs.GetInt("CurrentLevel")+1));
+				
+				// Opens the next stage on the stage select, never past the last and never down.
+				if(PlayerPrefs.GetInt("CurrentLevel") > PlayerPrefs.GetInt("Progress") && PlayerPrefs.GetInt("CurrentLevel") < GameMasterScript.TotalLevels)
+				{
+					PlayerPrefs.SetInt("Progress",PlayerPrefs.GetInt("CurrentLevel"));
+				}
 			}
 			
 			Destroy(GameObject.Find("BackFromGame"));
@@ -237,6 +243,25 @@ public partial class TrashmanScript : MonoBehaviour {
 			FadeMusicCheck = true;
 		}
 		
+	}
+	
+	/// <summary>
+	/// Runs once when the player is caught or falls out of the world: the enemy takes its death
+	/// branch, control goes, the dead light and background show, and GameOverTimer starts.
+	/// </summary>
+	public void GameOverCheckList () 
+	{
+		GameOverChecked = true;
+		GameOverTimer = Time.deltaTime;
+		
+		EnemyScript.PlayerDead = true;
+		
+		ControlScript.ControlActivate = false;
+		ControlMouseScript.ControlActivate = false;
+		
+		NormalLight.SetActive(false);
+		DeadLight.SetActive(true);
+		GameOverBackground.SetActive(true);
 	}
 	
 	public void OnTriggerEnter (Collider other) {
