@@ -12,18 +12,14 @@ public class GameMaster : MonoBehaviour {
 	public bool Multiplayer;
 	public bool StartCrash;
 	
-	public int CurrentLevel;
 	public int CurrentLevel2;
 	
 	public float GenerateTimer;
-	public float GenerateTime = 2;
-	public bool GameStarted;
 	
 	// Use this for initialization
 	void Start () {
 		
-		CurrentLevel = PlayerPrefs.GetInt("CurrentLevel");
-		CurrentLevel2 = CurrentLevel;
+		CurrentLevel2 = PlayerPrefs.GetInt("CurrentLevel");
 		while(CurrentLevel2 > TotalLevels-1)
 		{
 			CurrentLevel2 -= TotalLevels;
@@ -42,11 +38,12 @@ public class GameMaster : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(GameStarted == false)
+		if(GenerateTimer <= 2)
 		{
 			GenerateTimer += Time.deltaTime;
 			
-			if(GenerateTimer > GenerateTime)
+			// RandomPlacement settles over a few frames; two seconds in, the level is generated.
+			if(GenerateTimer > 2)
 			{
 				foreach(TrashmanScript Player in FindObjectsOfType(typeof(TrashmanScript)))
 				{
@@ -56,7 +53,6 @@ public class GameMaster : MonoBehaviour {
 				{
 					Placement.GameStarted = true;
 				}
-				GameStarted = true;
 			}
 		}
 		

@@ -159,7 +159,7 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; }
 	}
 
-	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+	public enum RigidbodyConstraints { FreezeRotation = 112 }
 
 	public class Rigidbody : Component
 	{
