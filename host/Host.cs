@@ -1,6 +1,5 @@
 // The start: does what the Unity player and the two scene files would do. It builds each scene in
 // code from the game's own components, loads SplashScreen and runs frames from typed commands.
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
