@@ -104,8 +104,8 @@ public class RandomPlacement : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Only sets PositionX and PositionY, each between a RandomRanges edge and the matching
-	/// NoRanges edge. The object stays where it is.
+	/// Sets PositionX and PositionY, each between a RandomRanges edge and the matching NoRanges
+	/// edge, and moves the object there, away from the centre.
 	/// </summary>
 	public void GenerateRanges () 
 	{
@@ -127,6 +127,7 @@ public class RandomPlacement : MonoBehaviour {
 		{
 		PositionY = (int)Random.Range(RandomRanges[CurrentLevel2].w,NoRanges[CurrentLevel2].w);
 		}
+		ThisTransform.position = new Vector3(PositionX,ThisTransform.position.y,PositionY);
 	}
 	
 	/// <summary>

@@ -78,8 +78,13 @@ public class SplashScreen : MonoBehaviour
    public virtual void Start ()
     {
 		
-	    // Always forces 1366x768 fullscreen at 60 Hz, whatever the display.
-	    Screen.SetResolution(1366, 768, true, 60);
+		Settings usedBy = (Settings)GameObject.Find("Settings").GetComponent(typeof(Settings));
+	
+		// Read before the festival block, so that block and Update both use the Settings value.
+		FestivalMode = usedBy.FestivalMode;
+		
+	    // Forces 1366x768 fullscreen at 60 Hz, unless Settings chose the twin-monitor window.
+	    if (usedBy.TwinMonitor == false) Screen.SetResolution(1366, 768, true, 60);
         // Cleared so no stage choice carries over from the last load. The real choice is written
         // only just before the game scene loads.
         PlayerPrefs.SetInt("CurrentLevel", 0);	
@@ -157,12 +162,6 @@ public class SplashScreen : MonoBehaviour
 		Locks[j].SetActive(false);
 		StageIcons[j].SetActive(true);
 		}
-		
-		Settings usedBy = (Settings)GameObject.Find("Settings").GetComponent(typeof(Settings));
-	
-		// Read after the festival block, so that block used the Inspector value. Only Update sees
-		// the Settings value.
-		FestivalMode = usedBy.FestivalMode;
 		
 		
 		

@@ -26,14 +26,18 @@ public class TitleSpin : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		// Forces fullscreen 1366x768 at 60 Hz, the same mode the crash glitch restores.
-		Screen.SetResolution(1366,768,true, 60);
+		// Forces fullscreen 1366x768 at 60 Hz, the same mode the crash glitch restores, unless
+		// Settings chose the twin-monitor window.
+		if(GameObject.Find("Settings").GetComponent<Settings>().TwinMonitor == false)
+		{
+			Screen.SetResolution(1366,768,true, 60);
+		}
 		
 	}
 	
 	public void ResetLogo () 
 	{
-		ThisTransform.rotation = new Quaternion(0,0,0,0);
+		ThisTransform.rotation = Quaternion.identity;
 		ResetLogoButton = false;
 	}
 	

@@ -139,6 +139,13 @@ public class GameTests
 		Assert.Contains("Coins 0", Start("FestivalMode"));
 		Assert.Null(GameObject.Find("StageSelect"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Progress"));
+
+		// Ticked on the kept Settings alone, festival mode runs the festival start too: chance 1.
+		Start();
+		Get<Settings>("Settings").FestivalMode = true;
+		Application.LoadLevel("SplashScreen");
+		Host.Run("wait 0.1");
+		Assert.NotNull(GameObject.Find("StageSelect"));
 	}
 
 	[Fact]
