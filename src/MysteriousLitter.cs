@@ -67,14 +67,13 @@ public class MysteriousLitter : MonoBehaviour
 
     public virtual void Start()
     {
-        bool trueValue = true;
         CurrentLevel = PlayerPrefs.GetInt("CurrentLevel");
         CurrentLevel2 = CurrentLevel;
         // Wraps the level number into the range of spawn tables. With TotalLevels of 10, level 12
         // maps to 2.
         while (CurrentLevel2 > GameMasterScript.TotalLevels - 1)
             CurrentLevel2 -= GameMasterScript.TotalLevels;
-        if (RespawnAtStart == trueValue)
+        if (RespawnAtStart)
             RespawnEnemy();
         else
             StandChance = 1;
@@ -99,62 +98,61 @@ public class MysteriousLitter : MonoBehaviour
     {
         // In each entry, x and y bound the X range and z and w bound the Z range. A level index
         // outside 0 to 9 keeps the previous position values.
-        int num = CurrentLevel2;
-        if (num == 0)
+        if (CurrentLevel2 == 0)
         {
             PositionXRandom = Random.Range(SpawnForestA[WhichSide].x, SpawnForestA[WhichSide].y);
             PositionZRandom = Random.Range(SpawnForestA[WhichSide].z, SpawnForestA[WhichSide].w);
         }
         else 
-        if (num == 1)
+        if (CurrentLevel2 == 1)
         {
             PositionXRandom = Random.Range(SpawnForestB[WhichSide].x, SpawnForestB[WhichSide].y);
             PositionZRandom = Random.Range(SpawnForestB[WhichSide].z, SpawnForestB[WhichSide].w);
         }
         else 
-        if (num == 2)
+        if (CurrentLevel2 == 2)
         {
             PositionXRandom = Random.Range(SpawnForestC[WhichSide].x, SpawnForestC[WhichSide].y);
             PositionZRandom = Random.Range(SpawnForestC[WhichSide].z, SpawnForestC[WhichSide].w);
         }
         else 
-        if (num == 3)
+        if (CurrentLevel2 == 3)
         {
             PositionXRandom = Random.Range(SpawnSuburbA[WhichSide].x, SpawnSuburbA[WhichSide].y);
             PositionZRandom = Random.Range(SpawnSuburbA[WhichSide].z, SpawnSuburbA[WhichSide].w);
         }
         else 
-        if (num == 4)
+        if (CurrentLevel2 == 4)
         {
             PositionXRandom = Random.Range(SpawnSuburbB[WhichSide].x, SpawnSuburbB[WhichSide].y);
             PositionZRandom = Random.Range(SpawnSuburbB[WhichSide].z, SpawnSuburbB[WhichSide].w);
         }
         else 
-        if (num == 5)
+        if (CurrentLevel2 == 5)
         {
             PositionXRandom = Random.Range(SpawnSuburbC[WhichSide].x, SpawnSuburbC[WhichSide].y);
             PositionZRandom = Random.Range(SpawnSuburbC[WhichSide].z, SpawnSuburbC[WhichSide].w);
         }
         else 
-        if (num == 6)
+        if (CurrentLevel2 == 6)
         {
             PositionXRandom = Random.Range(SpawnMetroA[WhichSide].x, SpawnMetroA[WhichSide].y);
             PositionZRandom = Random.Range(SpawnMetroA[WhichSide].z, SpawnMetroA[WhichSide].w);
         }
         else 
-        if (num == 7)
+        if (CurrentLevel2 == 7)
         {
             PositionXRandom = Random.Range(SpawnMetroB[WhichSide].x, SpawnMetroB[WhichSide].y);
             PositionZRandom = Random.Range(SpawnMetroB[WhichSide].z, SpawnMetroB[WhichSide].w);
         }
         else 
-        if (num == 8)
+        if (CurrentLevel2 == 8)
         {
             PositionXRandom = Random.Range(SpawnMetroC[WhichSide].x, SpawnMetroC[WhichSide].y);
             PositionZRandom = Random.Range(SpawnMetroC[WhichSide].z, SpawnMetroC[WhichSide].w);
         }
         else 
-        if (num == 9)
+        if (CurrentLevel2 == 9)
         {
             PositionXRandom = Random.Range(SpawnFinale[WhichSide].x, SpawnFinale[WhichSide].y);
             PositionZRandom = Random.Range(SpawnFinale[WhichSide].z, SpawnFinale[WhichSide].w);
@@ -184,7 +182,6 @@ public class MysteriousLitter : MonoBehaviour
 
     public virtual void Update()
     {
-        bool trueValue = true;
         TrashcanCount = PlayerScript.TrashcanDumpsterCount + PlayerScript.TrashcanHoldCount;
         // Speed grows with cans; cans in hand count fully, cans in the dumpster count at 0.48.
         // Example: 5 dumped, 2 held, level 3 gives (2.4 + 2) * 0.2225 * 1.225, about 1.2.
@@ -250,13 +247,13 @@ public class MysteriousLitter : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             IsBeingViewed[i] = EnemyElements[i].renderer.isVisible;
-            if (IsBeingViewed[i] == trueValue)
+            if (IsBeingViewed[i])
             {
                 OutOfSight = false;
                 SightSwitch = true;
             }
         }
-        if (OutOfSight == trueValue)
+        if (OutOfSight)
         {
             // This fires only once, when at least 6 cans are held, the player is within 23 units
             // of the dumpster, and the dumpster is off screen.
@@ -268,7 +265,7 @@ public class MysteriousLitter : MonoBehaviour
                     ThisTransform.position = new Vector3(DumpsterObject.transform.position.x, ThisTransform.position.y, DumpsterObject.transform.position.z);
                 DumpsterSpawnSwitch = true;
             }
-            if (CanRefresh == trueValue)
+            if (CanRefresh)
             {
                 CanRefreshChance = Random.Range(0, 90);
                 // The chance grows with the cans. With 9 cans it is 9 in 90, or 10 percent.
@@ -283,7 +280,7 @@ public class MysteriousLitter : MonoBehaviour
             ScreenTimer += Time.deltaTime;
         }
         if (TrashcanCount > 0)
-        if (OutOfSight == trueValue)
+        if (OutOfSight)
         {
             OverTimer += Time.deltaTime;
             if (OverTimer > 15)
@@ -302,7 +299,7 @@ public class MysteriousLitter : MonoBehaviour
             StandChance = 0;
         if (CurrentLevel2 == 4)
         {
-            if (StayInAir == trueValue)
+            if (StayInAir)
             {
                 ThisTransform.position = new Vector3(ThisTransform.position.x, YPlacement, ThisTransform.position.z);
                 // While hovering, it respawns until it lands 60 or more units from the player. It
@@ -324,8 +321,8 @@ public class MysteriousLitter : MonoBehaviour
             RespawnEnemy();
         // Early in the hunt, fewer than 6 cans, it reacts after it has been seen once and then
         // lost from sight.
-        if (TrashcanCount < 6 && SightSwitch == trueValue)
-        if (OutOfSight == trueValue)
+        if (TrashcanCount < 6 && SightSwitch)
+        if (OutOfSight)
         {
             TeleportSwitch = true;
             // TeleportChance is rolled once per unseen spell, so 2 of 5 spells lead to a timed
@@ -347,14 +344,14 @@ public class MysteriousLitter : MonoBehaviour
             StandStillSwitch = false;
             StandStillSwitch2 = false;
         }
-        if (TeleportSwitch == trueValue)
+        if (TeleportSwitch)
         if (!TeleportSwitch2)
         {
             TimerMaxRandom = Random.Range(2.0f, 5.0f);
             TeleportChance = Random.Range(0, 5);
             TeleportSwitch2 = true;
         }
-        if (StandStillSwitch == trueValue)
+        if (StandStillSwitch)
         if (!StandStillSwitch2)
         {
             // The roll is 0 to 14, so 1 in 15 unseen spells makes it stand still.
@@ -369,7 +366,7 @@ public class MysteriousLitter : MonoBehaviour
         }
         else
             StandStill = false;
-        if (StandStill == trueValue)
+        if (StandStill)
         {
             animation["Default Take"].enabled = false;
             animation["Stand Still"].enabled = true;
@@ -378,7 +375,7 @@ public class MysteriousLitter : MonoBehaviour
             FlipAnimationSwitch = true;
         }
         else
-        if (FlipAnimationSwitch == trueValue)
+        if (FlipAnimationSwitch)
         {
             animation["Stand Still"].enabled = false;
             animation["Default Take"].enabled = true;
@@ -389,7 +386,7 @@ public class MysteriousLitter : MonoBehaviour
         // It stands still above height 9 for at most 10 seconds before StandChance is cleared.
         if (!(ThisTransform.position.y <= 9))
         if (StandChance == 1)
-            HighStandTimer += Time.deltaTime * 1;
+            HighStandTimer += Time.deltaTime;
         if (HighStandTimer > 10)
         {
             StandChance = 0;
