@@ -257,7 +257,7 @@ public class MysteriousLitter : MonoBehaviour
         {
             // This fires only once, when at least 6 cans are held, the player is within 23 units
             // of the dumpster, and the dumpster is off screen.
-            if (TrashcanCount >= 6 && !DumpsterSpawnSwitch && !(Vector3.Distance(DumpsterObject.transform.position, PlayerTransform.transform.position) >= 23) && !DumpsterObject.renderer.isVisible)
+            if (TrashcanCount >= 6 && !DumpsterSpawnSwitch && Vector3.Distance(DumpsterObject.transform.position, PlayerTransform.transform.position) < 23 && !DumpsterObject.renderer.isVisible)
             {
                 DumpsterSpawnChance = Random.Range(0, 6);
                 // Five of the six rolls, 0 to 4, move the monster to the dumpster.
@@ -316,8 +316,8 @@ public class MysteriousLitter : MonoBehaviour
                 StayInAir = true;
         }
         else
-        if (!(Vector3.Distance(ThisTransform.position, PlayerTransform.transform.position) >= 15))
-        if (!(ThisTransform.position.y <= PlayerTransform.transform.position.y + 8))
+        if (Vector3.Distance(ThisTransform.position, PlayerTransform.transform.position) < 15)
+        if (ThisTransform.position.y > PlayerTransform.transform.position.y + 8)
             RespawnEnemy();
         // Early in the hunt, fewer than 6 cans, it reacts after it has been seen once and then
         // lost from sight.
@@ -384,7 +384,7 @@ public class MysteriousLitter : MonoBehaviour
             FlipAnimationSwitch = false;
         }
         // It stands still above height 9 for at most 10 seconds before StandChance is cleared.
-        if (!(ThisTransform.position.y <= 9))
+        if (ThisTransform.position.y > 9)
         if (StandChance == 1)
             HighStandTimer += Time.deltaTime;
         if (HighStandTimer > 10)
@@ -393,7 +393,7 @@ public class MysteriousLitter : MonoBehaviour
             HighStandTimer = 0;
         }
         // A fall below -150 puts it back in a spawn zone.
-        if (!(ThisTransform.position.y >= -150))
+        if (ThisTransform.position.y < -150)
             RespawnEnemy();
     }
 }
