@@ -78,13 +78,13 @@ public class SplashScreen : MonoBehaviour
    public virtual void Start ()
     {
 		
-		Settings usedBy = (Settings)GameObject.Find("Settings").GetComponent(typeof(Settings));
+		Settings settings = GameObject.Find("Settings").GetComponent<Settings>();
 	
 		// Read before the festival block, so that block and Update both use the Settings value.
-		FestivalMode = usedBy.FestivalMode;
+		FestivalMode = settings.FestivalMode;
 		
 	    // Forces 1366x768 fullscreen at 60 Hz, unless Settings chose the twin-monitor window.
-	    if (usedBy.TwinMonitor == false) Screen.SetResolution(1366, 768, true, 60);
+	    if (settings.TwinMonitor == false) Screen.SetResolution(1366, 768, true, 60);
         // Cleared so no stage choice carries over from the last load. The real choice is written
         // only just before the game scene loads.
         PlayerPrefs.SetInt("CurrentLevel", 0);	
@@ -355,10 +355,9 @@ public class SplashScreen : MonoBehaviour
 		
 		
 		//transform
-		float temp = Mathf.Lerp(StageGraphicsTransform.position.x,  SnapArray[SelectedStage]  , Time.deltaTime * 5); 
-    	Vector3 temp2 = StageGraphicsTransform.position;
-    	temp2.x = temp;		
-    	StageGraphicsTransform.position = temp2;
+    	Vector3 stagePosition = StageGraphicsTransform.position;
+    	stagePosition.x = Mathf.Lerp(StageGraphicsTransform.position.x,  SnapArray[SelectedStage]  , Time.deltaTime * 5); 
+    	StageGraphicsTransform.position = stagePosition;
 		
 		}
 		else
