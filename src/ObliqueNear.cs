@@ -31,16 +31,16 @@ public class ObliqueNear : MonoBehaviour
         Matrix4x4 worldToCameraMatrix = camera.worldToCameraMatrix;
 
 
-        Vector3 temp = worldToCameraMatrix.MultiplyPoint(plane.position);
+        Vector3 planePosition = worldToCameraMatrix.MultiplyPoint(plane.position);
         // The normal is always world down, and the plane's own rotation is ignored. Geometry above
         // the plane's height is clipped.
-        Vector3 tempUp = worldToCameraMatrix.MultiplyVector(-Vector3.up);
+        Vector3 planeNormal = worldToCameraMatrix.MultiplyVector(-Vector3.up);
 
-        tempUp.Normalize();
+        planeNormal.Normalize();
 
-        Vector4 clipPlane = tempUp;
+        Vector4 clipPlane = planeNormal;
         // The plane passes through the transform's position.
-        clipPlane.w = -Vector3.Dot(tempUp, temp);
+        clipPlane.w = -Vector3.Dot(planeNormal, planePosition);
 
         camera.projectionMatrix = CalculateObliqueMatrix(cameraProjection, clipPlane);
     }
