@@ -209,7 +209,7 @@ public class RandomPlacement : MonoBehaviour {
 					}
 				}
 				
-				if(Vector3.Distance(transform.position,new Vector3(0,0,0)) <= 14)
+				if(Vector3.Distance(transform.position,Vector3.zero) <= 14)
 				{
 					GenerateRanges();
 				}
