@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class TrashmanScript : MonoBehaviour {
+public class TrashmanScript : MonoBehaviour {
 	
 	public int TrashcanHoldCount;
 	public int TrashcanDumpsterCount;
